@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Packaging;
+
+internal sealed partial class XmlStringMap
+{
+    private Dictionary<string, string> map;
+
+    public XmlStringMap()
+    {
+        ab(new Dictionary<string, string>());
+    }
+    /// <summary>
+    /// Any exception from locating, opening or reading the part is swallowed, so construction never
+    /// fails and the map is left as it was.
+    /// </summary>
+    public XmlStringMap(Package package, string partUri)
+    {
+        try
+        {
+            using (Stream stream = package.GetPart(new Uri(partUri, UriKind.Relative)).GetStream())
+            {
+                ab(stream);
+            }
+        }
+        catch
+        {
+        }
+    }
+    public XmlStringMap(Stream stream)
+    {
+        ab(stream);
+    }
+}
