@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Packaging;
+using CaldeMex.Xlsx.Reader.LowLayer;
 
 internal sealed partial class XmlStringMap
 {
@@ -31,5 +32,26 @@ internal sealed partial class XmlStringMap
     public XmlStringMap(Stream stream)
     {
         ab(stream);
+    }
+
+    private void ab(Dictionary<string, string> value)
+    {
+        map = value;
+    }
+
+    /// <summary>
+    /// Reads a relationship part through ResourceManager: Id -> "/xl/" + Target.
+    /// </summary>
+    private void ab(Stream stream)
+    {
+        ab(new ResourceManager(stream).InternalDictionary);
+    }
+
+    /// <summary>
+    /// An unknown id throws KeyNotFoundException.
+    /// </summary>
+    public string GetPathToSheet(string id)
+    {
+        return map[id];
     }
 }

@@ -28,10 +28,10 @@ namespace CaldeMex.Xlsx.Reader
 
             using (Package pkg = Package.Open(xlsxStream))
             {
-                // The relative name "xl/sharedStrings.xml" resolves against the package root,
-                // matching the absolute "/xl/workbook.xml" form used below.
-                LowLayer.SharedStringManager xlsx = new LowLayer.SharedStringManager(pkg, "xl/sharedStrings.xml");
-                XmlStringMap sheetInfo = new XmlStringMap(pkg, "/xl/workbook.xml");
+                // Part names start with a slash, or Package.GetPart rejects them.
+                LowLayer.SharedStringManager xlsx = new LowLayer.SharedStringManager(pkg, "/xl/sharedStrings.xml");
+                // The sheet paths come from the workbook's relationships part.
+                XmlStringMap sheetInfo = new XmlStringMap(pkg, "/xl/_rels/workbook.xml.rels");
 
                 string[] sheetIds = CaldeMex.Xlsx.Reader.LowLayer.DOM.Sheet.GetSheetIds(pkg, "/xl/workbook.xml");
                 foreach (string id in sheetIds)

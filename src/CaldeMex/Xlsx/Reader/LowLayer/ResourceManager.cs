@@ -61,7 +61,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer
             
         }
 
-        private Dictionary<string, string> InternalDictionary { get; set; }
+        internal Dictionary<string, string> InternalDictionary { get; set; }
 
         /// <summary>
         /// An unknown id throws KeyNotFoundException.

@@ -30,7 +30,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer
         /// </summary>
         /// <param name="package"></param>
         /// <param name="partName"></param>
-        public SharedStringManager(Package package, string partName)
+        public SharedStringManager(Package package, string partName) : this()
         {
             // Any failure, including a workbook with no shared strings part, leaves the table
             // empty rather than throwing, so workbooks without text still read.
@@ -61,11 +61,10 @@ namespace CaldeMex.Xlsx.Reader.LowLayer
                 XmlDocument fileDoc = new XmlDocument();
                 fileDoc.Load(inputStream);
                 this._xmlDoc = fileDoc;
-                // Matching on local-name ignores the namespace prefix; only a direct text child of
-                // each entry is taken, so rich-text entries built from runs are not picked up and
-                // later indexes shift.
-                var strNodes = fileDoc.SelectNodes("//*[local-name()='si']/*[local-name()='t']", XmlNamespaceHelper.CreateNamespaceManager(fileDoc)).Cast<XmlNode>();
-                this._stringTable = strNodes.Select(q => q.InnerText).ToList();
+                // Matching on local-name ignores the namespace prefix; each entry gives one string,
+                // its own text or its runs' text joined, so indexes follow the file.
+                var strNodes = fileDoc.SelectNodes("//*[local-name()='si']", Utilities.Helper.GetNamespaceManager(fileDoc)).Cast<XmlNode>();
+                this._stringTable = strNodes.Select(q => string.Concat(q.SelectNodes("*[local-name()='t'] | *[local-name()='r']/*[local-name()='t']").Cast<XmlNode>().Select(t => t.InnerText))).ToList();
 
             }
             catch (Exception)
