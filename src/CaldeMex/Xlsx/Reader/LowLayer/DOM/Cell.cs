@@ -11,6 +11,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
         private double numericValue;
         private CellType type;
         private XlsxPoint point; 
+        private XmlNode node;
 
         /// <summary>
         /// defCol is the running column counter. After this cell it holds the next column, so a
@@ -19,6 +20,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
         /// </summary>
         public Cell(XmlNode node, int defRow, ref int defCol)
         {
+            this.node = node;
+
             if (node.Attributes[CallerValidator.an(-1961831135)] != null)
             {
                 Point = XlsxPoint.Parse(node.Attributes[CallerValidator.an(-1961831135)].Value);
@@ -55,10 +58,18 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
                     Type = CellType.Scalar;
 
                     // Invariant culture makes "1.5" parse the same under any locale. Text that is
-                    // not a number throws FormatException here, before the string check.
-                    Value = double.Parse(
+                    // not a number, such as an error value, leaves the cell as Other.
+                    double number;
+                    if (double.TryParse(
                         node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.ad(node.OwnerDocument)).InnerText,
-                        CultureInfo.InvariantCulture);
+                        NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out number))
+                    {
+                        Value = number;
+                    }
+                    else
+                    {
+                        Type = CellType.Other;
+                    }
                 }
             }
 
@@ -101,6 +112,11 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
         {
             get { return point; }
             set { point = value; }
+        }
+
+        internal XmlNode GetNode()
+        {
+            return node;
         }
     }
 }

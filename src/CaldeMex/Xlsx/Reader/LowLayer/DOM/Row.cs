@@ -40,7 +40,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
         {
             get { return index; }
             // Creates the attribute if it is missing, writes value+1, and moves every cell to the
-            // new row. Cells is still null while the constructor sets Index.
+            // new row, rewriting the references that cells carry. Cells is still null while the
+            // constructor sets Index.
             set
             {
                 if (GetNode().Attributes[CallerValidator.an(-1961831135)] == null)
@@ -61,6 +62,11 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
                                              Column = cell.Point.Column,
                                              Row = value
                                          };
+
+                        if (cell.GetNode().Attributes[CallerValidator.an(-1961831135)] != null)
+                        {
+                            cell.GetNode().Attributes[CallerValidator.an(-1961831135)].Value = cell.Point.ToXlsxString();
+                        }
                     }
                 }
 

@@ -51,10 +51,15 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             Width = sizePoint.Column + 1;
             Height = sizePoint.Row + 1;
 
-            // index is never incremented, so every row without its own number gets index 0.
+            // A row without its own number follows the previous row.
             var index = 0;
 
-            Rows = xmldom.SelectNodes(CallerValidator.an(-1961830513), XmlNamespaceHelper.ad(xmldom)).Cast<XmlNode>().Select((i) => new Row(i, index)).ToList();
+            Rows = xmldom.SelectNodes(CallerValidator.an(-1961830513), XmlNamespaceHelper.ad(xmldom)).Cast<XmlNode>().Select((i) =>
+            {
+                var row = new Row(i, index);
+                index = row.Index + 1;
+                return row;
+            }).ToList();
         }
 
         public int Width
@@ -86,7 +91,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
 
         public Row InsertNewRowAt(Row row, int rowNumber, bool shiftDown)
         {
-            var biggestRow = Rows.Max(i => i.Index);
+            var biggestRow = Rows.Max(i => (int?)i.Index);
             int index;
 
             if (shiftDown)
@@ -104,9 +109,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
                 }
             }
 
-            // Last throws if no row lies before rowNumber, so inserting at or above the first
-            // existing row fails.
-            var previous = Rows.Last(i => i.Index < rowNumber);
+            // With no row before rowNumber, previous is null and the row goes first in both.
+            var previous = Rows.LastOrDefault(i => i.Index < rowNumber);
 
             row.Index = rowNumber;
 
@@ -114,7 +118,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             Rows.Insert(Rows.IndexOf(previous) + 1, row);
 
             InternalDocument.SelectSingleNode(CallerValidator.an(-1961830473), XmlNamespaceHelper.ad(InternalDocument)).InsertAfter(row.GetNode(), 
-                previous.GetNode());
+                previous?.GetNode());
 
             return row;
         }

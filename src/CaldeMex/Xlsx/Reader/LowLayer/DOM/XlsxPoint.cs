@@ -196,7 +196,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
 
         public override int GetHashCode()
         {
-            return Row.GetHashCode() * 3 + Column.GetHashCode() * 5 + (Sheet == null ? 0 : Sheet.GetHashCode()) * 7;
+            // The sheet is left out, as an empty sheet equals any sheet.
+            return Row.GetHashCode() * 3 + Column.GetHashCode() * 5;
         }
 
         public override bool Equals(object obj)
