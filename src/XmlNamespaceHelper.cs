@@ -2,8 +2,8 @@ using System.Xml;
 using CaldeMex.Xlsx.Reader.Utilities;
 
 /// <summary>
-/// Has no instance state; callers use its static ad helper, passing the owner document of the node
-/// being queried.
+/// Has no instance state; callers use its static GetNamespaceManager helper, passing the owner
+/// document of the node being queried.
 /// </summary>
 internal sealed class XmlNamespaceHelper
 {
@@ -11,7 +11,7 @@ internal sealed class XmlNamespaceHelper
     {
     }
 
-    public static XmlNamespaceManager ad(XmlDocument document)
+    public static XmlNamespaceManager GetNamespaceManager(XmlDocument document)
     {
         return Helper.GetNamespaceManager(document);
     }

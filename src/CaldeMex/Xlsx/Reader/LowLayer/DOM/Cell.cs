@@ -39,21 +39,21 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
 
             // The formula branch returns early, so the string check below never applies to formula
             // cells, and Value stays 0.
-            if (node.SelectSingleNode(CallerValidator.an(-1961831127), XmlNamespaceHelper.ad(node.OwnerDocument)) != null)
+            if (node.SelectSingleNode(CallerValidator.an(-1961831127), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)) != null)
             {
-                Formula = node.SelectSingleNode(CallerValidator.an(-1961831127), XmlNamespaceHelper.ad(node.OwnerDocument)).InnerText;
+                Formula = node.SelectSingleNode(CallerValidator.an(-1961831127), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)).InnerText;
                 Type = CellType.Formula;
 
-                if (node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.ad(node.OwnerDocument)) != null)
+                if (node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)) != null)
                 {
-                    CachedValue = node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.ad(node.OwnerDocument)).InnerText;
+                    CachedValue = node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)).InnerText;
                 }
 
                 return;
             }
             else
             {
-                if (node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.ad(node.OwnerDocument)) != null)
+                if (node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)) != null)
                 {
                     Type = CellType.Scalar;
 
@@ -61,7 +61,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
                     // not a number, such as an error value, leaves the cell as Other.
                     double number;
                     if (double.TryParse(
-                        node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.ad(node.OwnerDocument)).InnerText,
+                        node.SelectSingleNode(CallerValidator.an(-1961831114), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)).InnerText,
                         NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out number))
                     {
                         Value = number;

@@ -32,7 +32,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             // cell. This relies on ToList running Select in document order.
             var cellIndex = 0;
 
-            Cells = node.SelectNodes(CallerValidator.an(-1961830651), XmlNamespaceHelper.ad(node.OwnerDocument)).Cast<XmlNode>()
+            Cells = node.SelectNodes(CallerValidator.an(-1961830651), XmlNamespaceHelper.GetNamespaceManager(node.OwnerDocument)).Cast<XmlNode>()
                 .Select(i => new Cell(i, Index, ref cellIndex)).ToList();
         }
 

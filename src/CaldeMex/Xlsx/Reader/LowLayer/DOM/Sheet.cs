@@ -43,7 +43,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             xmldom.Load(stream);
             InternalDocument = xmldom;
 
-            var span = xmldom.SelectSingleNode(CallerValidator.an(-1961831326), XmlNamespaceHelper.ad(xmldom)).Attributes[CallerValidator.an(-1961830527)].InnerText;
+            var span = xmldom.SelectSingleNode(CallerValidator.an(-1961831326), XmlNamespaceHelper.GetNamespaceManager(xmldom)).Attributes[CallerValidator.an(-1961830527)].InnerText;
 
             // Only the end of the range is used. For "A1:C10", Width is 3 and Height is 10.
             var sizePoint = XlsxPoint.Parse(span.Split(':').Last());
@@ -54,7 +54,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             // A row without its own number follows the previous row.
             var index = 0;
 
-            Rows = xmldom.SelectNodes(CallerValidator.an(-1961830513), XmlNamespaceHelper.ad(xmldom)).Cast<XmlNode>().Select((i) =>
+            Rows = xmldom.SelectNodes(CallerValidator.an(-1961830513), XmlNamespaceHelper.GetNamespaceManager(xmldom)).Cast<XmlNode>().Select((i) =>
             {
                 var row = new Row(i, index);
                 index = row.Index + 1;
@@ -117,7 +117,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             // The list and the XML are updated at the same position so their order stays in step.
             Rows.Insert(Rows.IndexOf(previous) + 1, row);
 
-            InternalDocument.SelectSingleNode(CallerValidator.an(-1961830473), XmlNamespaceHelper.ad(InternalDocument)).InsertAfter(row.GetNode(), 
+            InternalDocument.SelectSingleNode(CallerValidator.an(-1961830473), XmlNamespaceHelper.GetNamespaceManager(InternalDocument)).InsertAfter(row.GetNode(), 
                 previous?.GetNode());
 
             return row;
@@ -128,7 +128,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             Rows.Remove(row);
             
             // The row's node must be a child of the selected node, or RemoveChild throws.
-            InternalDocument.SelectSingleNode(CallerValidator.an(-1961830473), XmlNamespaceHelper.ad(InternalDocument)).RemoveChild(row.GetNode());
+            InternalDocument.SelectSingleNode(CallerValidator.an(-1961830473), XmlNamespaceHelper.GetNamespaceManager(InternalDocument)).RemoveChild(row.GetNode());
         }
 
         public Row this[int row]
@@ -172,7 +172,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             xDoc.Load(workBookXmlStream);
 
             // Returns one attribute value per matched node, in document order.
-            var sheetsIds = xDoc.SelectNodes(CallerValidator.an(-1961830442), XmlNamespaceHelper.ad(xDoc))
+            var sheetsIds = xDoc.SelectNodes(CallerValidator.an(-1961830442), XmlNamespaceHelper.GetNamespaceManager(xDoc))
                 .Cast<XmlNode>().Select(i => i.Attributes[CallerValidator.an(-1961830408)].Value).ToArray();
 
             return sheetsIds;
