@@ -10,7 +10,7 @@ internal sealed partial class XmlStringMap
 
     public XmlStringMap()
     {
-        ab(new Dictionary<string, string>());
+        SetMap(new Dictionary<string, string>());
     }
     /// <summary>
     /// Any exception from locating, opening or reading the part is swallowed, so construction never
@@ -22,7 +22,7 @@ internal sealed partial class XmlStringMap
         {
             using (Stream stream = package.GetPart(new Uri(partUri, UriKind.Relative)).GetStream())
             {
-                ab(stream);
+                Init(stream);
             }
         }
         catch
@@ -31,10 +31,10 @@ internal sealed partial class XmlStringMap
     }
     public XmlStringMap(Stream stream)
     {
-        ab(stream);
+        Init(stream);
     }
 
-    private void ab(Dictionary<string, string> value)
+    private void SetMap(Dictionary<string, string> value)
     {
         map = value;
     }
@@ -42,9 +42,9 @@ internal sealed partial class XmlStringMap
     /// <summary>
     /// Reads a relationship part through ResourceManager: Id -> "/xl/" + Target.
     /// </summary>
-    private void ab(Stream stream)
+    private void Init(Stream stream)
     {
-        ab(new ResourceManager(stream).InternalDictionary);
+        SetMap(new ResourceManager(stream).InternalDictionary);
     }
 
     /// <summary>
