@@ -29,11 +29,11 @@ namespace CaldeMex.Xlsx.Reader
             using (Package pkg = Package.Open(xlsxStream))
             {
                 // Part names start with a slash, or Package.GetPart rejects them.
-                LowLayer.SharedStringManager xlsx = new LowLayer.SharedStringManager(pkg, "/xl/sharedStrings.xml");
+                LowLayer.SharedStringManager sharedStrings = new LowLayer.SharedStringManager(pkg, "/xl/sharedStrings.xml");
                 // The sheet paths come from the workbook's relationships part.
                 XmlStringMap sheetInfo = new XmlStringMap(pkg, "/xl/_rels/workbook.xml.rels");
 
-                string[] sheetIds = CaldeMex.Xlsx.Reader.LowLayer.DOM.Sheet.GetSheetIds(pkg, "/xl/workbook.xml");
+                string[] sheetIds = Sheet.GetSheetIds(pkg, "/xl/workbook.xml");
                 foreach (string id in sheetIds)
                 {
                     Sheet sheet = new Sheet(pkg, sheetInfo.GetPathToSheet(id));
@@ -51,7 +51,7 @@ namespace CaldeMex.Xlsx.Reader
 
                             if (cell.Type == CellType.String)
                             {
-                                List<string> strings = xlsx.GetStrings();
+                                List<string> strings = sharedStrings.GetStrings();
                                 // With an empty table, text cells stay null in the grid.
                                 if (strings != null && strings.Count > 0)
                                 {
