@@ -10,9 +10,7 @@ namespace CaldeMex.Xlsx.Reader.Utilities
         /// </summary>
         public static XmlNamespaceManager GetNamespaceManager(XmlDocument document)
         {
-            XmlNamespaceManager result;
-
-            result = new XmlNamespaceManager(document.NameTable);
+            XmlNamespaceManager result = new XmlNamespaceManager(document.NameTable);
             result.AddNamespace("xl", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
             result.AddNamespace("rl", "http://schemas.openxmlformats.org/package/2006/relationships");
             result.AddNamespace("c", "http://schemas.openxmlformats.org/drawingml/2006/chart");

@@ -142,9 +142,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             {
                 if (GetNode().Attributes[CallerValidator.an(-1961830594)] != null)
                 {
-                    string newValue = string.Format(CallerValidator.an(-1961831046), (SpanFrom + 1), (value + 1));
-
-                    GetNode().Attributes[CallerValidator.an(-1961830594)].Value = newValue;
+                    GetNode().Attributes[CallerValidator.an(-1961830594)].Value = string.Format(CallerValidator.an(-1961831046), (SpanFrom + 1),
+                        (value + 1));
                 }
             }
         }

@@ -150,9 +150,7 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
                     return null;
                 }
 
-                var cell = row[nCell];
-
-                return cell;
+                return row[nCell];
             }
         }
 
@@ -172,10 +170,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
             xDoc.Load(workBookXmlStream);
 
             // Returns one attribute value per matched node, in document order.
-            var sheetsIds = xDoc.SelectNodes(CallerValidator.an(-1961830442), XmlNamespaceHelper.GetNamespaceManager(xDoc))
+            return xDoc.SelectNodes(CallerValidator.an(-1961830442), XmlNamespaceHelper.GetNamespaceManager(xDoc))
                 .Cast<XmlNode>().Select(i => i.Attributes[CallerValidator.an(-1961830408)].Value).ToArray();
-
-            return sheetsIds;
         }
 
         public object[,] Values
