@@ -73,8 +73,8 @@ namespace CaldeMex.Xlsx.Reader.LowLayer.DOM
 
             var nColumn = 0;
 
-            // Converts letters to a zero-based column. "AB" gives (66-64)... that is, 1*26 + 1 =
-            // 27. Zero letters, or more than three, give 0.
+            // Converts letters to a zero-based column. "AB" gives (65-64)*26 + (66-65), that is,
+            // 1*26 + 1 = 27. Zero letters, or more than three, give 0.
             if (sColumn.Length == 3)
             {
                 nColumn = (sColumn[0] - 64) * 26 * 26 +
