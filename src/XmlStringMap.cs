@@ -4,7 +4,7 @@ using System.IO;
 using System.IO.Packaging;
 using CaldeMex.Xlsx.Reader.LowLayer;
 
-internal sealed partial class XmlStringMap
+internal sealed class XmlStringMap
 {
     private Dictionary<string, string> map;
 
